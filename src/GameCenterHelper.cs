@@ -1,0 +1,58 @@
+/*
+ * Tracks Game Center sign-in state as a Unity singleton. The authentication handler stores the
+ * outcome in GameCenterState and, on success, builds a readable User string from Social.localUser.
+ * The score and progress handlers only log the reported result.
+ */
+using UnityEngine;
+using Zalvora.Common;
+using Zalvora.Task;
+using Zalvora.Util;
+using Zalvora.Notification;
+
+
+using UnityEngine.SocialPlatforms;
+
+[TMonoSingleton("[Tools]/GameCenterHelper")]
+public class GameCenterHelper : TMonoSingleton<GameCenterHelper>
+{
+	/// <summary>
+	/// Stays false until HandleAuthenticated reports success, and a later failed report sets it
+	/// back to false.
+	/// </summary>
+	public bool GameCenterState=false;
+	public string User;
+	public void Init()
+	{
+	}
+	public void OpenLeaderBoard()
+	{
+	}
+	public void SetLeaderboardScore(string leaderBoardId, int score)
+	{
+	}
+	public void OpenAchivement()
+	{
+	}
+	public void SetAchivementProgress(string achiveID,float progress)
+	{
+	}
+	
+	private void HandleScoreReported( bool success )
+	{
+		Log.i("*** HandleScoreReported: success = " + success);
+	}
+	private void HandleProgressReported( bool success )
+	{
+		Log.i("*** HandleProgressReported: success = " + success);
+	}
+	private void HandleAuthenticated( bool success )
+	{
+		GameCenterState=success;
+		Log.i("*** HandleAuthenticated: success = " + success);
+		if (success)
+		{
+			User="Username: " + Social.localUser.userName + "\nUser ID: " + Social.localUser.id + "\nIsUnderage: " + Social.localUser.underage;
+			Log.i(User);
+		}
+	}
+}

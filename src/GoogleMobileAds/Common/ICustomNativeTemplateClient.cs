@@ -1,0 +1,17 @@
+/*
+ * Access to one custom native template ad: its id, text and image assets by key, its asset names,
+ * and click and impression reporting.
+ */
+using System.Collections.Generic;
+namespace GoogleMobileAds.Common
+{
+	public interface ICustomNativeTemplateClient
+	{
+		string GetTemplateId();
+		byte[] GetImageByteArray(string key);
+		List<string> GetAvailableAssetNames();
+		string GetText(string key);
+		void PerformClick(string assetName);
+		void RecordImpression();
+	}
+}

@@ -1,0 +1,9 @@
+/*
+ * Holds the transform that displays a character's player image.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+public class RoleElement : MonoBehaviour {
+
+    public Transform playerImage;
+}

@@ -1,0 +1,12 @@
+/*
+ * Two UI layers, Normal = 0 and Top = 1.
+ */
+using UnityEngine;
+namespace Zalvora.UI
+{
+	public enum UILayer
+	{
+		Normal,
+		Top
+	}
+}
