@@ -6,7 +6,6 @@
  */
 using UnityEngine;
 using Zalvora.Common;
-using Zalvora.Data;
 
 /// <summary>
 /// State for client

@@ -5,9 +5,6 @@
  */
 using UnityEngine;
 using Zalvora.Common;
-using Zalvora.Task;
-using Zalvora.Util;
-using Zalvora.Notification;
 
 
 using UnityEngine.SocialPlatforms;
@@ -23,18 +20,23 @@ public class GameCenterHelper : TMonoSingleton<GameCenterHelper>
 	public string User;
 	public void Init()
 	{
+		Social.localUser.Authenticate(HandleAuthenticated);
 	}
 	public void OpenLeaderBoard()
 	{
+		Social.ShowLeaderboardUI();
 	}
 	public void SetLeaderboardScore(string leaderBoardId, int score)
 	{
+		Social.ReportScore(score, leaderBoardId, HandleScoreReported);
 	}
 	public void OpenAchivement()
 	{
+		Social.ShowAchievementsUI();
 	}
 	public void SetAchivementProgress(string achiveID,float progress)
 	{
+		Social.ReportProgress(achiveID, progress, HandleProgressReported);
 	}
 	
 	private void HandleScoreReported( bool success )

@@ -3,12 +3,6 @@
  */
 using UnityEngine;
 
-public enum GameType{
-	EndlessMode = 0,
-	RacingMode = 1,
-	DesitinationMode = 2
-}
-
 public class GameConfigData
 {
     public static int GoOnGameStep = 30;

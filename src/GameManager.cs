@@ -146,7 +146,7 @@ public class GameManager : MonoBehaviour
                 return false;
             }
         }
-        if (gameType == GameType.Normow)
+        if (gameType == GameType.EndlessMode)
         {
             return !m_HasUseGoOnGame;
         }
@@ -184,7 +184,7 @@ public class GameManager : MonoBehaviour
         {
             m_PlayGameTime += Time.deltaTime;
 
-            if (gameType == GameType.Normow)
+            if (gameType == GameType.EndlessMode)
             {
 
             }
@@ -309,7 +309,7 @@ public class GameManager : MonoBehaviour
 
     public bool VictoryGame()
     {
-        if (gameType == GameType.Normow)
+        if (gameType == GameType.EndlessMode)
         {
             return true;
         }

@@ -231,7 +231,7 @@ public class MapAlgorithm
                 tile = TileType.Destination;
             }
         }
-        else if (GameManager.Instance.gameType == GameType.Normow)
+        else if (GameManager.Instance.gameType == GameType.EndlessMode)
         {
             if (MapManager.LAST_RECORD == row && canMove)
             {

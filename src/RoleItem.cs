@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Zalvora.XlsxReader;
+using Zalvora.Common;
 
 public class RoleItem : MonoBehaviour {
 

@@ -6,10 +6,8 @@
  * is cleared after it fires, so an item is shown or hidden only once per use.
  */
 using System;
-using ToonsDeluxe;
 using DG.Tweening;
 using UnityEngine;
-using Zalvora.Events;
 
 public class Tile : MonoBehaviour {
 

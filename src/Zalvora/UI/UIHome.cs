@@ -5,8 +5,6 @@
  */
 using Zalvora.Common;
 using Zalvora.Event;
-using Zalvora.Message;
-using Zalvora.Utility;
 
 namespace Zalvora.UI
 {

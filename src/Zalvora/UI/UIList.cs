@@ -13,8 +13,6 @@ using DG.Tweening;
 using UnityEngine.Windows.Speech;
 using Zalvora.Common;
 using Zalvora.Event;
-using Zalvora.Message;
-using Zalvora.Utility;
 
 #endregion
 
