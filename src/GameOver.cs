@@ -108,18 +108,16 @@ public class GameOver :UIBase {
                 {
                     if (endPointTime >= 10000 * 0.1f)
                     {
-                        TDLanguage.GetText("nr");
+                        m_BestStep.text = TDLanguage.GetText("nr");
                     }
                     else
                     {
-                        m_Step.text = string.Format(TDLanguage.GetText("br") + "{0:00.##}''", endPointTime);
+                        m_BestStep.text = string.Format(TDLanguage.GetText("br") + "{0:00.##}''", endPointTime);
                     }
                     
-                    this.m_BestStep.text = TDLanguage.GetText("defeat");
+                    this.m_Step.text = TDLanguage.GetText("defeat");
                 }
             }
-            // Reports this run's time truncated to whole seconds, whether or not the run was won.
-            GameCenterHelper.S.SetLeaderboardScore("TerminalPoint", (int)playTime);
 
 		}
 		else if (GameManager.Instance.gameType == GameType.RacingMode)

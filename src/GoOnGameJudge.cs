@@ -1,8 +1,8 @@
 /*
  * Continue prompt shown when a run is lost. It counts down four seconds while filling a mask, then
- * ends the run unless the player first pays coins or watches an ad. The step value is the map
- * manager's current row minus 3. It is used both to price the continue and as the step count sent
- * to the result screen.
+ * ends the run unless the player first pays coins or watches an ad. The continue is priced from
+ * the map manager's current row minus 3; the result screen gets the current row minus 2, the step
+ * that the in-game counter shows, as GameManager.ToOverPanel sends it.
  */
 using Zalvora.XlsxReader;
 using UnityEngine;
@@ -97,7 +97,7 @@ public class GoOnGameJudge : UIBase {
         AudioManager.instance.PlayAudio("button", false);
         UIManager.Instance.SendMessage(UIMessage.GoOnGameJudge, false, null);
         UIManager.Instance.SendMessage(UIMessage.PlayGameUI, false, null);
-        UIManager.Instance.SendMessage(UIMessage.GameOver, GameManager.Instance.VictoryGame(), new object[]{true, GameManager.Instance.m_MapManager.m_CurrentRow-3, GameManager.Instance.m_MapManager.m_CurrentScore, GameManager.Instance.m_PlayGameTime });
+        UIManager.Instance.SendMessage(UIMessage.GameOver, GameManager.Instance.VictoryGame(), new object[]{true, GameManager.Instance.m_MapManager.m_CurrentRow-2, GameManager.Instance.m_MapManager.m_CurrentScore, GameManager.Instance.m_PlayGameTime });
 
     }
 }

@@ -51,8 +51,7 @@ public static class Play
         StandIn.RunSeconds(wait);
     }
 
-    /// <summary>The side of the next jump that keeps a path open for the rows shown.</summary>
-    public static bool? NextJump()
+    private static Dictionary<long, Tile> Tiles()
     {
         MapManager map = GameManager.Instance.m_MapManager;
         Dictionary<long, Tile> tiles = new Dictionary<long, Tile>();
@@ -64,14 +63,39 @@ public static class Play
                 tiles[(long)tile.m_Row * 10000 + tile.m_Colum] = tile;
             }
         }
+        return tiles;
+    }
+
+    /// <summary>The side of the next jump that keeps a path open for the rows shown, coins first.</summary>
+    public static bool? NextJump()
+    {
+        MapManager map = GameManager.Instance.m_MapManager;
+        Dictionary<long, Tile> tiles = Tiles();
+        bool? next = null;
         foreach (bool right in new[] { true, false })
         {
-            if (Depth(tiles, map.currentRow + 1, map.m_CurrentColumn + (right ? 1 : -1)) >= Math.Min(4, MaxRow(tiles) - map.currentRow))
+            Tile tile;
+            int column = map.m_CurrentColumn + (right ? 1 : -1);
+            if (Depth(tiles, map.currentRow + 1, column) >= Math.Min(4, MaxRow(tiles) - map.currentRow)
+                && (next == null || (tiles.TryGetValue((long)(map.currentRow + 1) * 10000 + column, out tile) && tile.tileType == TileType.point)))
             {
-                return right;
+                next = right;
             }
         }
-        return null;
+        return next;
+    }
+
+    /// <summary>A jump to a side with no tile to stand on, which ends the run; gives the step shown before it.</summary>
+    public static string Fall()
+    {
+        MapManager map = GameManager.Instance.m_MapManager;
+        while (Tiles().ContainsKey((long)(map.currentRow + 1) * 10000 + map.m_CurrentColumn + 1) && Tiles().ContainsKey((long)(map.currentRow + 1) * 10000 + map.m_CurrentColumn - 1))
+        {
+            Jumps(1);
+        }
+        string step = Text("m_StepText").Trim();
+        Tap(Tiles().ContainsKey((long)(map.currentRow + 1) * 10000 + map.m_CurrentColumn + 1) ? "m_LeftButton" : "m_RightButton", 3f);
+        return step;
     }
 
     private static int MaxRow(Dictionary<long, Tile> tiles)
@@ -102,13 +126,5 @@ public static class Play
             Assert.True(right.HasValue, "no path at row " + GameManager.Instance.m_MapManager.currentRow);
             Tap(right.Value ? "m_RightButton" : "m_LeftButton");
         }
-    }
-
-    /// <summary>A jump off the path.</summary>
-    public static void Fall()
-    {
-        MapManager map = GameManager.Instance.m_MapManager;
-        bool? right = NextJump();
-        Tap(right == true ? "m_LeftButton" : "m_RightButton", 3f);
     }
 }
