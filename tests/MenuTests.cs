@@ -1,0 +1,125 @@
+using System.Globalization;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuTests
+{
+    [Fact]
+    public void ModeButtonsCycleTheThreeModesAndThePlayedOneIsRememberedAtTheNextStart()
+    {
+        string saved = Play.ToMenu();
+        Play.Tap("m_RightButton");
+        Assert.Equal("Destination Mode", Play.Text("m_ModeText"));
+        Play.Tap("m_RightButton");
+        Assert.Equal("Racing Mode", Play.Text("m_ModeText"));
+        Play.Tap("m_LeftButton");
+        Play.Tap("m_LeftButton");
+        Assert.Equal("Endless Mode", Play.Text("m_ModeText"));
+        Play.Tap("m_LeftButton");
+        Play.Tap("m_PlayGameButton");
+        Play.ToMenu(saved);
+        Assert.Equal("Racing Mode", Play.Text("m_ModeText"));
+    }
+
+    [Fact]
+    public void ARoleIsChosenByScrollingUnlockedWithCoinsAndPlayed()
+    {
+        Play.ToMenu();
+        SaveData.SetPoints(25);
+        Play.Tap("m_ChooseRoleButton");
+        Assert.Equal("25", Play.Text("m_TotalPoint"));
+        Assert.Null(GameObject.Find("m_UnlockButton"));
+        Assert.True(StandIn.Scroll("m_ScrollView", 0.5f));
+        StandIn.RunSeconds(0.5f);
+        Assert.Equal(1, Play.Find<RoleChoose>("RoleChoose").m_CurrentRoleID);
+        Assert.Equal("20", Play.Text("m_PointText"));
+        Assert.True(Play.Find<Button>("m_UnlockButton").interactable);
+        Play.Tap("m_UnlockButton");
+        Assert.Equal(5, SaveData.GetPoints());
+        Assert.True(SaveData.GetRoleIDUnlock(1));
+        Assert.Null(GameObject.Find("m_UnlockButton"));
+        Play.Tap("m_PlayButton", 0.5f);
+        Assert.Null(GameObject.Find("RoleChoose"));
+        Assert.NotNull(GameObject.Find("RoleGirl(Clone)"));
+        Assert.Equal(1, SaveData.GetRoleID());
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void ALockedRoleIsNotKeptWhenGoingBack()
+    {
+        Play.ToMenu();
+        Play.Tap("m_ChooseRoleButton");
+        StandIn.Scroll("m_ScrollView", 1f);
+        StandIn.RunSeconds(0.5f);
+        Assert.False(Play.Find<Button>("m_UnlockButton").interactable);
+        Play.Tap("m_BackButton");
+        Assert.Equal(0, SaveData.GetRoleID());
+        Assert.NotNull(GameObject.Find("ModeSelection"));
+    }
+
+    [Fact]
+    public void TheLeaderboardButtonShowsTheBoards()
+    {
+        Play.ToMenu();
+        Play.Tap("m_GameCenterBoardButton");
+        Assert.Contains("Leaderboards:", Play.Output.ToString());
+    }
+
+    [Fact]
+    public void ARemoveAdsPurchaseHidesTheBannerAndNoneIsMadeAtTheNextStart()
+    {
+        string saved = Play.ToMenu();
+        ModeSelection menu = Play.Find<ModeSelection>("ModeSelection");
+        menu.OnPurchaseFailed(null, UnityEngine.Purchasing.PurchaseFailureReason.UserCancelled);
+        menu.OnTransactionsRestored(false);
+        Assert.False(PurchaseHelper.S.HasPurchased);
+        menu.OnPurchaseCompleted(null);
+        Assert.True(PurchaseHelper.S.HasPurchased);
+        Assert.Contains("Banner hidden", Play.Output.ToString());
+        Play.ToMenu(saved);
+        Assert.DoesNotContain("Banner loaded", Play.Output.ToString());
+    }
+
+    [Fact]
+    public void TheTestScenesAdButtonSignsInToGameCenter()
+    {
+        Play.Start("Test");
+        StandIn.RunSeconds(0.1f);
+        Assert.False(StandIn.Tap("ad"));
+        Assert.Contains("HandleAuthenticated: success = True", Play.Output.ToString());
+        Assert.True(GameCenterHelper.S.GameCenterState);
+    }
+
+    private class Label : UILanText
+    {
+        public Label()
+        {
+            Key = "em";
+        }
+    }
+
+    [Fact]
+    public void LabelsShowTheTextOfTheSystemLanguage()
+    {
+        Play.ToMenu();
+        GameObject label = new GameObject("label");
+        label.AddComponent<Label>();
+        StandIn.RunFrame();
+        Assert.Equal("Endless Mode", label.GetComponent<Text>().text);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("zh-CN");
+            Zalvora.XlsxReader.TDLanguage.SetCurLanguage();
+            Assert.Equal("无尽模式", Zalvora.XlsxReader.TDLanguage.GetText("em"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            Zalvora.XlsxReader.TDLanguage.SetCurLanguage();
+        }
+    }
+}
