@@ -12,6 +12,7 @@ public class MenuTests
         string saved = Play.ToMenu();
         Play.Tap("m_RightButton");
         Assert.Equal("Destination Mode", Play.Text("m_ModeText"));
+        Assert.True(AudioManager.instance.m_AudioSource["button"].isPlaying);
         Play.Tap("m_RightButton");
         Assert.Equal("Racing Mode", Play.Text("m_ModeText"));
         Play.Tap("m_LeftButton");
@@ -121,5 +122,41 @@ public class MenuTests
             CultureInfo.CurrentCulture = culture;
             Zalvora.XlsxReader.TDLanguage.SetCurLanguage();
         }
+    }
+
+    [Fact]
+    public void SavedCoinsAndRecordsAreKeptAcrossANewStart()
+    {
+        string saved = Play.ToMenu();
+        Play.Tap("m_PlayGameButton", 0.5f);
+        Play.Jumps(4);
+        string step = Play.Fall();
+        Play.Tap("m_PlayAdGotPoints");
+        int coins = SaveData.GetPoints();
+        Play.ToMenu(saved);
+        Play.Tap("m_ChooseRoleButton");
+        Assert.Equal(coins.ToString(), Play.Text("m_TotalPoint"));
+        Assert.Equal(int.Parse(step), SaveData.GetBestStep());
+    }
+
+    [Fact]
+    public void SharingFollowsTheSystemLanguageAndWeChatSignInReportsNoAccount()
+    {
+        Play.ToMenu();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("zh-CN");
+            ShareSDKHelper.S.ShareToFriend();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Contains("Share to WeChatMoments: {\"imagePath\":", Play.Output.ToString());
+        Assert.Contains("share result :", Play.Output.ToString());
+        Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/share.png"));
+        ShareSDKHelper.S.OnAuthClick();
+        Assert.Contains("Error: fail! error code = -1; error msg = no accounts here", Play.Output.ToString());
     }
 }

@@ -31,6 +31,7 @@ namespace Zalvora.UI
 
         private void Start()
         {
+            InnerInit();
             OnStart();
         }
 
