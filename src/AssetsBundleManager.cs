@@ -1,9 +1,10 @@
 /*
  * Loads the game's asset bundles and hands out their assets. LoadAllAssetsBundle reads the
  * AssetBundleManifest from the "assets" bundle under StreamingAssets and then loads every bundle it
- * lists, one a frame, before it calls back. Bundle names are matched lowercased. GetGameObject
- * returns a new instance of a prefab; a whole screen (isUI) keeps the prefab's own name, which
- * the UI code matches on, instead of Unity's "(Clone)" suffix.
+ * lists, one a frame, before it calls back; a bundle asked for earlier is loaded when asked for.
+ * Bundle names are matched lowercased. GetGameObject returns a new instance of a prefab; a whole
+ * screen (isUI) keeps the prefab's own name, which the UI code matches on, instead of Unity's
+ * "(Clone)" suffix.
  */
 using System;
 using System.Collections;
@@ -39,7 +40,7 @@ public class AssetsBundleManager : MonoBehaviour
 
     IEnumerator LoadAll(Action callBack)
     {
-        string path = Application.streamingAssetsPath + "/" + AssetsBundlePath.AssetsBundleStreamPath + "/";
+        string path = BundlePath();
         AssetBundle manifestBundle = AssetBundle.LoadFromFile(path + AssetsBundlePath.AssetsBundleStreamPath);
         AssetBundleManifest manifest = manifestBundle.LoadAsset<AssetBundleManifest>("AssetBundleManifest");
         string[] bundles = manifest.GetAllAssetBundles();
@@ -86,8 +87,19 @@ public class AssetsBundleManager : MonoBehaviour
         return GetAssetsBundle(assetsBundleName).LoadAsset<AudioClip>(name);
     }
 
+    // A bundle asked for before LoadAllAssetsBundle has reached it is loaded at once.
     private AssetBundle GetAssetsBundle(string assetsBundleName)
     {
-        return m_AssetBundles[assetsBundleName.ToLower()];
+        string name = assetsBundleName.ToLower();
+        if (!m_AssetBundles.ContainsKey(name))
+        {
+            m_AssetBundles.Add(name, AssetBundle.LoadFromFile(BundlePath() + name));
+        }
+        return m_AssetBundles[name];
+    }
+
+    private static string BundlePath()
+    {
+        return Application.streamingAssetsPath + "/" + AssetsBundlePath.AssetsBundleStreamPath + "/";
     }
 }

@@ -7,7 +7,7 @@ public class CameraManager : MonoBehaviour
 {
     public Transform m_Transform;
 
-    public float m_FollowSpeed = 5f;
+    private float m_FollowSpeed = 5f;
 
     private Vector3 m_TargetPosition;
 

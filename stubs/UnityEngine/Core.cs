@@ -160,7 +160,7 @@ namespace UnityEngine
         // max included
         public static float Range(float min, float max)
         {
-            return min + (float)s_Random.NextDouble() * (max - min);
+            return min + (float)(s_Random.Next() / (double)(int.MaxValue - 1)) * (max - min);
         }
     }
 

@@ -430,6 +430,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
+        internal string m_Method;
         internal float m_ResumeAt;
         internal int m_SteppedFrame;
     }

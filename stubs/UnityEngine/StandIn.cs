@@ -19,7 +19,7 @@ namespace UnityEngine
         private static readonly List<GameObject> s_Objects = new List<GameObject>();
         private static readonly List<Object> s_ToDestroy = new List<Object>();
         private static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-        private static readonly List<KeyValuePair<float, Action>> s_Invokes = new List<KeyValuePair<float, Action>>();
+        private static readonly List<Coroutine> s_Invokes = new List<Coroutine>();
         private static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
         private static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
         private static string s_PendingScene;
@@ -345,24 +345,22 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour b, string methodName, float time)
         {
-            s_Invokes.Add(new KeyValuePair<float, Action>(Time.s_Time + time, () =>
-            {
-                if (!b.m_Destroyed)
-                {
-                    MethodInfo m = FindMethod(b.GetType(), methodName);
-                    Guard(() => m.Invoke(b, null));
-                }
-            }));
+            s_Invokes.Add(new Coroutine { m_Owner = b, m_Method = methodName, m_ResumeAt = Time.s_Time + time });
         }
 
+        // A timer of an inactive object waits until it is active again.
         private static void RunInvokes()
         {
-            foreach (KeyValuePair<float, Action> invoke in s_Invokes.ToArray())
+            foreach (Coroutine invoke in s_Invokes.ToArray())
             {
-                if (invoke.Key <= Time.s_Time + 0.0001f)
+                if (invoke.m_Owner.m_Destroyed)
                 {
                     s_Invokes.Remove(invoke);
-                    invoke.Value();
+                }
+                else if (invoke.m_ResumeAt <= Time.s_Time + 0.0001f && invoke.m_Owner.gameObject.activeInHierarchy)
+                {
+                    s_Invokes.Remove(invoke);
+                    Call(invoke.m_Owner, invoke.m_Method);
                 }
             }
         }
