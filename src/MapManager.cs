@@ -182,11 +182,11 @@ public class MapManager : MonoBehaviour
         currentRow = BOTTOM_MAX - 1;
         m_CurrentColumn = BOTTOM_MAX - 1;
 
-        if (m_MapData[currentRow].leftTileType == TileType.path)
+        if (m_MapData[currentRow].leftTileType != TileType.none && m_MapData[currentRow].leftTileType != TileType.decoration)
         {
             m_CurrentColumn = m_MapData[currentRow].left;
         }
-        else if (m_MapData[currentRow].rightTileType == TileType.path)
+        else if (m_MapData[currentRow].rightTileType != TileType.none && m_MapData[currentRow].rightTileType != TileType.decoration)
         {
             m_CurrentColumn = m_MapData[currentRow].right;
         }

@@ -16,6 +16,7 @@ public static class Play
     public static string Start(string scene = "Splash", string saved = null)
     {
         StandIn.Reset();
+        UnityEngine.Random.InitState(1);
         saved = saved ?? Path.Combine(Path.GetTempPath(), "jump-tests", Guid.NewGuid().ToString("N"));
         Output = new StringWriter();
         Console.SetOut(Output);
@@ -76,7 +77,7 @@ public static class Play
         {
             Tile tile;
             int column = map.m_CurrentColumn + (right ? 1 : -1);
-            if (Depth(tiles, map.currentRow + 1, column) >= Math.Min(4, MaxRow(tiles) - map.currentRow)
+            if (Depth(tiles, map.currentRow + 1, column) >= MaxRow(tiles) - map.currentRow
                 && (next == null || (tiles.TryGetValue((long)(map.currentRow + 1) * 10000 + column, out tile) && tile.tileType == TileType.point)))
             {
                 next = right;

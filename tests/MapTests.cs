@@ -21,6 +21,7 @@ public class MapTests
         {
             GameConfigData.DecorationRate = 0;
             GameConfigData.PointsRate = -1;
+            MapManager.LAST_RECORD = -1;
             List<RowData> rows = new List<RowData>();
             MapAlgorithm.Instance.AddMapData(rows, 0);
             MapAlgorithm.Instance.AddMapData(rows, 2);
@@ -160,5 +161,34 @@ public class MapTests
         map.m_CurrentSpeed = 0.1f;
         map.ChangeSpeed(1);
         Assert.Equal(GameConfigData.MAX_SPEED, map.m_CurrentSpeed);
+    }
+
+    [Fact]
+    public void TheRoleStartsOnItsRowsTileEvenWhenItHoldsACoin()
+    {
+        int pointsRate = GameConfigData.PointsRate;
+        try
+        {
+            GameConfigData.PointsRate = 100;
+            MapManager map = StartRun();
+            Assert.Equal(TileType.point, TileAt(map, map.currentRow, map.m_CurrentColumn).tileType);
+        }
+        finally
+        {
+            GameConfigData.PointsRate = pointsRate;
+        }
+    }
+
+    private static Tile TileAt(MapManager map, int row, int column)
+    {
+        for (int i = 0; i < map.transform.childCount; i++)
+        {
+            Tile tile = map.transform.GetChild(i).GetComponent<Tile>();
+            if (tile != null && tile.gameObject.activeSelf && tile.m_Row == row && tile.m_Colum == column)
+            {
+                return tile;
+            }
+        }
+        return null;
     }
 }
