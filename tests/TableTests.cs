@@ -103,6 +103,21 @@ public class TableTests
     }
 
     [Fact]
+    public void ModelAndRebornTablesReadEveryFieldAndLookUpById()
+    {
+        TDModel m = Read<TDModel>(TDModel.Deserialize,
+            Row(F(0x10000, 1), F(0x60001, "fast"), F(0x10002, 2), F(0x10003, 30), F(0x10004, -5)));
+        ModelDefine model = m.GetModelByID(1);
+        Assert.Equal(new object[] { "fast", 2, 30, -5 }, new object[] { model.Name, model.Param, model.Step, model.AddSpeed });
+        Assert.Contains("GetModelByID failed, ID: 2", Miss(() => m.GetModelByID(2), null));
+        TDReborn r = Read<TDReborn>(TDReborn.Deserialize,
+            Row(F(0x10000, 7), F(0x10001, 31), F(0x10002, 7), F(0x10003, 5), F(0x10004, 1)));
+        RebornDefine reborn = r.GetRebornByID(7);
+        Assert.Equal(new[] { 31, 7, 5, 1 }, new[] { reborn.StartStep, reborn.BaseStarCount, reborn.Step, reborn.AddStarCount });
+        Assert.Contains("GetRebornByID failed, ID: 8", Miss(() => r.GetRebornByID(8), null));
+    }
+
+    [Fact]
     public void LanguageTableLooksUpTextsByKey()
     {
         TDLanguage t = Read<TDLanguage>(TDLanguage.Deserialize,
