@@ -52,7 +52,6 @@ namespace Zalvora.Common
             if (go == null)
             {
                 go = new GameObject(names[0]);
-                DontDestroyOnLoad(go);
             }
             for (int i = 1; i < names.Length; i++)
             {
