@@ -144,7 +144,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random s_Random = new System.Random(0);
+        private static System.Random s_Random = new System.Random();
 
         public static void InitState(int seed)
         {
@@ -420,7 +420,7 @@ namespace UnityEngine
         }
     }
 
-    // Keeps clip, loop and isPlaying; there is no sound device.
+    // Keeps clip, loop and isPlaying and prints when a sound starts or stops; there is no sound device.
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
@@ -430,11 +430,13 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
+            Console.WriteLine("Sound: " + (clip == null ? "none" : clip.name));
         }
 
         public void Stop()
         {
             isPlaying = false;
+            Console.WriteLine("Sound stopped: " + (clip == null ? "none" : clip.name));
         }
     }
 
