@@ -187,7 +187,7 @@ public class MapAlgorithm
             if (lastLeftTyle == TileType.none)
             {
 
-                if (UnityEngine.Random.Range(0, 10) < GameConfigData.DecorationRate)
+                if (UnityEngine.Random.Range(0, 100) < GameConfigData.DecorationRate)
                 {
                     lastLeftTyle = TileType.decoration;
                     lastLeft = lastRight - 2;

@@ -135,7 +135,7 @@ public class MapManager : MonoBehaviour
         {
             while (m_Decoration[i].Count > 0)
             {
-                Destroy(m_Decoration[i].Pop());
+                Destroy(m_Decoration[i].Pop().gameObject);
             }
             m_Decoration[i].Clear();
         }

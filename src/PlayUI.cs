@@ -64,11 +64,11 @@ public class PlayUI : UIBase
     {
         if (GameManager.Instance.gameType != GameType.DesitinationMode)
         {
-            if (step - 2 > 100)
+            if (step - 2 >= 100)
             {
                 m_StepText.text = "   " + (step - 2).ToString();
             }
-            else if (step - 2 > 10)
+            else if (step - 2 >= 10)
             {
                 m_StepText.text = "    " + (step - 2).ToString();
             }

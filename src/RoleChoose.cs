@@ -125,7 +125,7 @@ public class RoleChoose : UIBase {
         {
             m_UnlockButton.gameObject.SetActive(true);
             m_PointImage.gameObject.SetActive(true);
-            if(SaveData.GetPoints() > TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[m_CurrentRoleID].CostCount)
+            if(SaveData.GetPoints() >= TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[m_CurrentRoleID].CostCount)
             {
                 m_UnlockButton.interactable = true;
             }
@@ -159,7 +159,7 @@ public class RoleChoose : UIBase {
     {
         AudioManager.instance.PlayAudio("button");
 
-        if(SaveData.GetPoints() > TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[m_CurrentRoleID].CostCount)
+        if(SaveData.GetPoints() >= TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[m_CurrentRoleID].CostCount)
         {
             SaveData.SetRoleID(m_CurrentRoleID);
 
@@ -177,18 +177,18 @@ public class RoleChoose : UIBase {
 
     public void ClickPlay()
     {
-        SaveData.SetRoleID(m_CurrentRoleID);
-
         if (SaveData.GetRoleIDUnlock(m_CurrentRoleID))
         {
+            SaveData.SetRoleID(m_CurrentRoleID);
             UIManager.Instance.SendMessage(UIMessage.RoleChoose, false);
             GameManager.Instance.StartGame((GameType)SaveData.GetLastChooseMode(), GameConfigData.EndPoint, GameConfigData.TimeLimit);
         }
-        else if(SaveData.GetPoints() > 10)
+        else if(SaveData.GetPoints() >= TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[m_CurrentRoleID].CostCount)
         {
+            SaveData.SetRoleID(m_CurrentRoleID);
             Debug.Log(m_CurrentRoleID);
             SaveData.UnlockRoleID(m_CurrentRoleID);
-            SaveData.SetPoints(SaveData.GetPoints() - 10);
+            SaveData.SetPoints(SaveData.GetPoints() - TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[m_CurrentRoleID].CostCount);
             m_TotalPoint.text = SaveData.GetPoints().ToString();
 
             m_RoleItem[m_CurrentRoleID].Init(m_CurrentRoleID, TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[m_CurrentRoleID].PrefabName);

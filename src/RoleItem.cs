@@ -30,7 +30,7 @@ public class RoleItem : MonoBehaviour {
 
     public void UpdateChooseShow(bool b)
     {
-        m_RectTransform.DOPause();
+        m_RectTransform.DOKill();
 
         if (b)
         {

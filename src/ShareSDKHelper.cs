@@ -46,8 +46,8 @@ public class ShareSDKHelper : TMonoSingleton<ShareSDKHelper>
 		// gets English.
 		if (Application.systemLanguage == SystemLanguage.Chinese ||Application.systemLanguage == SystemLanguage.ChineseSimplified) 
 		{
-			content.SetText("jump");
-			content.SetTitle("快来和我一起玩这个游戏吧！看谁跳得更快更高更远哦！");
+			content.SetText("快来和我一起玩这个游戏吧！看谁跳得更快更高更远哦！");
+			content.SetTitle("jump");
 			Log.i("system lan is chinese!!!");
 		}
 		else

@@ -24,8 +24,9 @@ public class Tile : MonoBehaviour {
 	public Action OnHideTitle;
 
 	/// <summary>
-	/// Fires and clears any hide callback left from the tile's previous use before a new item is
-	/// attached; tile types without a case attach nothing.
+	/// Fires and clears any hide callback left from the tile's previous use, and drops a show
+	/// callback its unfinished drop left, before a new item is attached; tile types without a case
+	/// attach nothing.
 	/// </summary>
 	public void Init(Int32 m_Row,Int32 m_Colum,MapManager mapManager,TileType tileType){
 		this.m_Row = m_Row;
@@ -37,6 +38,7 @@ public class Tile : MonoBehaviour {
 			OnHideTitle ();
 			OnHideTitle = null;
 		}
+		OnShowTitle = null;
 		switch(tileType){
 		case TileType.decoration:
 			AddDecoration ();

@@ -28,9 +28,9 @@ public class MenuTests
     public void ARoleIsChosenByScrollingUnlockedWithCoinsAndPlayed()
     {
         Play.ToMenu();
-        SaveData.SetPoints(25);
+        SaveData.SetPoints(20);
         Play.Tap("m_ChooseRoleButton");
-        Assert.Equal("25", Play.Text("m_TotalPoint"));
+        Assert.Equal("20", Play.Text("m_TotalPoint"));
         Assert.Null(GameObject.Find("m_UnlockButton"));
         Assert.True(StandIn.Scroll("m_ScrollView", 0.5f));
         StandIn.RunSeconds(0.5f);
@@ -38,7 +38,7 @@ public class MenuTests
         Assert.Equal("20", Play.Text("m_PointText"));
         Assert.True(Play.Find<Button>("m_UnlockButton").interactable);
         Play.Tap("m_UnlockButton");
-        Assert.Equal(5, SaveData.GetPoints());
+        Assert.Equal(0, SaveData.GetPoints());
         Assert.True(SaveData.GetRoleIDUnlock(1));
         Assert.Null(GameObject.Find("m_UnlockButton"));
         Play.Tap("m_PlayButton", 0.5f);
@@ -49,13 +49,18 @@ public class MenuTests
     }
 
     [Fact]
-    public void ALockedRoleIsNotKeptWhenGoingBack()
+    public void ALockedRoleTooDearIsNeitherBoughtNorKeptByPlayOrBack()
     {
         Play.ToMenu();
+        SaveData.SetPoints(30);
         Play.Tap("m_ChooseRoleButton");
         StandIn.Scroll("m_ScrollView", 1f);
         StandIn.RunSeconds(0.5f);
         Assert.False(Play.Find<Button>("m_UnlockButton").interactable);
+        Play.Tap("m_PlayButton");
+        Assert.Equal(30, SaveData.GetPoints());
+        Assert.False(SaveData.GetRoleIDUnlock(2));
+        Assert.Equal(0, SaveData.GetRoleID());
         Play.Tap("m_BackButton");
         Assert.Equal(0, SaveData.GetRoleID());
         Assert.NotNull(GameObject.Find("ModeSelection"));
@@ -110,6 +115,7 @@ public class MenuTests
         label.AddComponent<Label>();
         StandIn.RunFrame();
         Assert.Equal("Endless Mode", label.GetComponent<Text>().text);
+        Assert.Equal("gone", Zalvora.XlsxReader.TDLanguage.GetText("gone"));
         CultureInfo culture = CultureInfo.CurrentCulture;
         try
         {

@@ -75,7 +75,7 @@ public class TableTests
     {
         TDRole t = Read<TDRole>(TDRole.Deserialize,
             Row(F(0x10000, 1), F(0x60001, "Boy"), F(0x10002, 50), F(0x60003, "roleBoy")),
-            Row(F(0x60003, "roleCat"), F(0x10002, 80), F(0x60001, "猫"), F(0x10000, 2)));
+            Row(F(0x60003, "roleCat"), F(0x60002, "cat"), F(0x10002, 80), F(0x60001, "猫"), F(0x10000, 2)));
         Assert.Equal(2, t.Role.Count);
         RoleDefine cat = t.GetRoleByID(2);
         Assert.Same(t.Role[1], cat);

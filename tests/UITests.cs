@@ -44,9 +44,9 @@ public class UITests
         return go;
     }
 
-    private static T MakePanel<T>() where T : Component
+    private static T MakePanel<T>(string name = "UIHome") where T : Component
     {
-        return Make("UIHome", null, typeof(RectTransform), typeof(T)).GetComponent<T>();
+        return Make(name, null, typeof(RectTransform), typeof(T)).GetComponent<T>();
     }
 
     [Fact]
@@ -133,9 +133,12 @@ public class UITests
         Assert.Same(added, list.GetItemByIndex(1));
         Assert.Equal("0001", added.name);
         Assert.Equal(1, added.Index);
+        UIListItem next = list.AddItem();
+        Assert.Equal("0002", next.name);
+        Assert.Same(next, list.GetItemByIndex(next.Index));
         StandIn.RunFrame();
         Assert.True(first == null);
-        Assert.Equal(2, go.transform.childCount);
+        Assert.Equal(3, go.transform.childCount);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -144,17 +147,18 @@ public class UITests
     {
         Play.Start("Test");
         Panel a = MakePanel<Panel>();
-        Panel b = MakePanel<Panel>();
+        Panel b = MakePanel<Panel>("UIOther");
         a.Listen(1, 2);
         b.Also(3);
         StandIn.RunFrame();
+        Assert.Contains("Umeng page begin: UIOther", Play.Output.ToString());
 
         b.Send(1, new MsgEventArgs { Sender = "other" });
         b.Send(4, new MsgEventArgs());
         a.Send(3, new MsgEventArgs());
         Assert.Single(a.Got);
         Assert.Equal(1, a.Got[0].MsgId);
-        Assert.Equal("UIHome", a.Got[0].Sender);
+        Assert.Equal("UIOther", a.Got[0].Sender);
         Assert.Single(b.Got);
         Assert.Equal(3, b.Got[0].MsgId);
 

@@ -136,11 +136,14 @@ namespace Zalvora.UI
             // Widgets are indexed before InitUI, so subclasses can look them up by name there.
             FindAllCanHandleWidget(this.transform);
             
-            // The behaviour is chosen by GameObject name, so the panel's object name must match a
-            // case in UIFactory.
+            // The behaviour is chosen by GameObject name; a name with no case in UIFactory leaves
+            // the panel without one.
             m_uiBehavior = TSingleton<UIFactory>.S.CreateUIBehavior(this.name);
 
-            m_uiBehavior.InitField();
+            if (m_uiBehavior != null)
+            {
+                m_uiBehavior.InitField();
+            }
 
             InitUI();
             // Shown last, so OnShow sees the state that InitUI set up.

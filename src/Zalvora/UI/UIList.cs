@@ -62,11 +62,11 @@ namespace Zalvora.UI
                     itemObj = item.AddComponent<UIListItem>();
                 }
 
-                // The new item is the last child, so a list with three children names it "0003"
-                // with Index 3. Non-item children also count here, unlike in RefreshItem.
-                itemObj.name = string.Format("{0:0000}", transform.childCount - 1);
+                // The new item goes last, so a list of three items names it "0003" with Index 3,
+                // as RefreshItem would.
+                itemObj.name = string.Format("{0:0000}", mListItem.Count);
 
-                itemObj.Index = transform.childCount - 1;
+                itemObj.Index = mListItem.Count;
 
                 itemObj.Init();
 

@@ -131,7 +131,11 @@ private static tabtoy.DeserializeHandler<LanguageDefine> LanguageDefineDeseriali
 			SetCurLanguage();
 
 		// Only ChineseSimplified picks CN; every other language, including Chinese, gets EN. A
-		// missing key yields null above, so the field access then throws.
+		// missing key is logged above and shows as the key itself.
+		if(LanguageDefine == null)
+		{
+			return key;
+		}
 		if(mCurLan == UnityEngine.SystemLanguage.ChineseSimplified)
 		{
 			return LanguageDefine.CN;

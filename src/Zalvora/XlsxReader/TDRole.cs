@@ -72,6 +72,7 @@ public static void Deserialize( RoleDefine ins , tabtoy.DataReader reader )
                 
 				case 0x60002:	
 					
+                    reader.ReadString();
                     break;
 
  
