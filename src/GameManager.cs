@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour
             MapAlgorithm.Instance.Init();
         }
 
-        m_SceneDefine = GetSceneID();
+        m_SceneDefine = GetSceneDefine();
         gameState = GameState.Begin;
         m_CurrentTime = 0;
         m_PlayGameTime = 0;
@@ -194,7 +194,7 @@ public class GameManager : MonoBehaviour
                 m_CurrentTime += Time.deltaTime;
                 if (m_CurrentTime >= m_TimeLimit)
                 {
-                    m_MapManager.role.GoSucess();
+                    m_MapManager.role.GoSuccess();
                     WinOver();
                 }
                 else
@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour
 
                 if (m_MapManager.currentRow >= m_EndPoint && Time.time - m_MapManager.m_LastJumpTime > MapManager.JUMP_DELAY_TIME * 2 && m_MapManager.JudgeCommandPositionIsOK())
                 {
-                    m_MapManager.role.GoSucess();
+                    m_MapManager.role.GoSuccess();
                     WinOver();
                 }
             }
@@ -257,7 +257,7 @@ public class GameManager : MonoBehaviour
         m_MapManager.m_Command.Clear();
         Debug.Log("WinOver");
         AudioManager.instance.StopAudio("bgm");
-        m_MapManager.role.GoSucess();
+        m_MapManager.role.GoSuccess();
         m_GameState = GameState.Pause;
         Invoke("ToOverPanel", 0.5f);
     }
@@ -277,7 +277,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public SceneDefine GetSceneID()
+    public SceneDefine GetSceneDefine()
     {
         if (m_TDScene == null)
         {

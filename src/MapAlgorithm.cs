@@ -35,13 +35,13 @@ public class MapAlgorithm
     /// 获取随机行类型
     /// </summary>
     /// <returns></returns>
-    public int GetRandomDateType()
+    public int GetRandomDataType()
     {
         return UnityEngine.Random.Range(0, dataType.Count);
     }
 
 
-    public int GetRandomDatteTypeNoBifurcation()
+    public int GetRandomDataTypeNoBifurcation()
     {
         return 1;
     }
@@ -62,74 +62,74 @@ public class MapAlgorithm
 
     public void MapTypeInit()
     {
-        List<RowData> dateList = new List<RowData>()
+        List<RowData> dataList = new List<RowData>()
         {//0
             new RowData(0,TileType.none,1,TileType.path,false,true),
         };
-        dataType.Add(dateList);
+        dataType.Add(dataList);
 
-        dateList = new List<RowData>()
+        dataList = new List<RowData>()
             {//1
             new RowData(-1,TileType.path,0,TileType.none,true,false),
         };
-        dataType.Add(dateList);
+        dataType.Add(dataList);
 
-        dateList = new List<RowData>()
+        dataList = new List<RowData>()
         {//2
             new RowData(-1,TileType.path,1,TileType.path,true,false),
         };
-        dataType.Add(dateList);
+        dataType.Add(dataList);
 
         //---------------------------------------------------------------
-        dateList = new List<RowData>()
+        dataList = new List<RowData>()
         { //3
             new RowData(-1,TileType.none,1,TileType.path,false,true),
         };
-        dataType.Add(dateList);
+        dataType.Add(dataList);
 
 
-        dateList = new List<RowData>()
+        dataList = new List<RowData>()
         {//4
             new RowData(-1,TileType.path,1,TileType.path,true,true),
             new RowData(-1,TileType.path,1,TileType.path,true,false),
         };
-        dataType.Add(dateList);
+        dataType.Add(dataList);
 
 
-        dateList = new List<RowData>()
+        dataList = new List<RowData>()
         {//5
             new RowData(-1,TileType.path,1,TileType.path,true,true),
             new RowData(-1,TileType.path,1,TileType.path,false,true)
         };
-        dataType.Add(dateList);
+        dataType.Add(dataList);
 
 
-        dateList = new List<RowData>()
+        dataList = new List<RowData>()
         {//6
             new RowData(-1,TileType.path,1,TileType.path,true,true),
             new RowData( 1,TileType.path,-1,TileType.path,true,false),
         };
-        dataType.Add(dateList);
+        dataType.Add(dataList);
 
 
 
-        dateList = new List<RowData>()
+        dataList = new List<RowData>()
         {//7
             new RowData(-1,TileType.path,1,TileType.path,true,true),
             new RowData(-1,TileType.path,1,TileType.path,true,true),
             new RowData( 1,TileType.path,-1,TileType.path,true,true),
             new RowData( 1,TileType.path,-1,TileType.path,true,false),
         };
-        dataType.Add(dateList);
+        dataType.Add(dataList);
 
-        dateList = new List<RowData>()
+        dataList = new List<RowData>()
         {//8
             new RowData(-1,TileType.path,1,TileType.path,true,true),
             new RowData(-1,TileType.path,1,TileType.path,true,true),
             new RowData( 1,TileType.path,-1,TileType.path,true,true),
             new RowData( 1,TileType.path,-1,TileType.path,false,true),
         };
-        dataType.Add(dateList);
+        dataType.Add(dataList);
     }
 
     /// <summary>
@@ -138,7 +138,7 @@ public class MapAlgorithm
     /// <param name="typeNumber"></param>
     public void AddMapData(List<RowData> m_MapData, int typeNumber)
     {
-        List<RowData> dateList = GetRowData(typeNumber);
+        List<RowData> dataList = GetRowData(typeNumber);
 
         if (m_MapData == null)
         {
@@ -146,9 +146,9 @@ public class MapAlgorithm
         }
 
         int lastLeft = 0;
-        TileType lastLeftTyle = TileType.path;
+        TileType lastLeftType = TileType.path;
         int lastRight = 0;
-        TileType lastRightTyle = TileType.none;
+        TileType lastRightType = TileType.none;
 
         bool lastCanBeLeftConnect = true;
         bool lastCanBeRightConnect = false;
@@ -156,15 +156,15 @@ public class MapAlgorithm
         if (m_MapData.Count > 0)
         {
             lastLeft = m_MapData[m_MapData.Count - 1].left;
-            lastLeftTyle = m_MapData[m_MapData.Count - 1].leftTileType;
+            lastLeftType = m_MapData[m_MapData.Count - 1].leftTileType;
             lastRight = m_MapData[m_MapData.Count - 1].right;
-            lastRightTyle = m_MapData[m_MapData.Count - 1].rightTileType;
+            lastRightType = m_MapData[m_MapData.Count - 1].rightTileType;
 
             lastCanBeLeftConnect = m_MapData[m_MapData.Count - 1].leftCanBeConnect;
             lastCanBeRightConnect = m_MapData[m_MapData.Count - 1].rightCanBeConnect;
         }
 
-        for (int i = 0; i < dateList.Count; i++)
+        for (int i = 0; i < dataList.Count; i++)
         {
             if (!lastCanBeLeftConnect && lastCanBeRightConnect)
             {
@@ -175,43 +175,43 @@ public class MapAlgorithm
                 lastRight = lastLeft;
             }
 
-            lastLeft = lastLeft + dateList[i].left;
-            lastLeftTyle = dateList[i].leftTileType;
+            lastLeft = lastLeft + dataList[i].left;
+            lastLeftType = dataList[i].leftTileType;
 
-            lastCanBeLeftConnect = dateList[i].leftCanBeConnect;
-            lastRight = lastRight + dateList[i].right;
-            lastRightTyle = dateList[i].rightTileType;
-            lastCanBeRightConnect = dateList[i].rightCanBeConnect;
+            lastCanBeLeftConnect = dataList[i].leftCanBeConnect;
+            lastRight = lastRight + dataList[i].right;
+            lastRightType = dataList[i].rightTileType;
+            lastCanBeRightConnect = dataList[i].rightCanBeConnect;
 
 
-            if (lastLeftTyle == TileType.none)
+            if (lastLeftType == TileType.none)
             {
 
                 if (UnityEngine.Random.Range(0, 100) < GameConfigData.DecorationRate)
                 {
-                    lastLeftTyle = TileType.decoration;
+                    lastLeftType = TileType.decoration;
                     lastLeft = lastRight - 2;
                 }
             }
-            else if (lastLeftTyle == TileType.path)
+            else if (lastLeftType == TileType.path)
             {
-                lastLeftTyle = GetTileType(m_MapData.Count, dateList[dateList.Count - 1].leftCanBeConnect);
+                lastLeftType = GetTileType(m_MapData.Count, dataList[dataList.Count - 1].leftCanBeConnect);
             }
 
-            if (lastRightTyle == TileType.none)
+            if (lastRightType == TileType.none)
             {
                 if (UnityEngine.Random.Range(0, 100) < GameConfigData.DecorationRate)
                 {
-                    lastRightTyle = TileType.decoration;
+                    lastRightType = TileType.decoration;
                     lastRight = lastLeft + 2;
                 }
             }
-            else if (lastRightTyle == TileType.path )
+            else if (lastRightType == TileType.path )
             {
-                lastRightTyle = GetTileType(m_MapData.Count, dateList[dateList.Count - 1].rightCanBeConnect);
+                lastRightType = GetTileType(m_MapData.Count, dataList[dataList.Count - 1].rightCanBeConnect);
             }
 
-            m_MapData.Add(new RowData(lastLeft, lastLeftTyle, lastRight, lastRightTyle, lastCanBeLeftConnect, lastCanBeRightConnect));
+            m_MapData.Add(new RowData(lastLeft, lastLeftType, lastRight, lastRightType, lastCanBeLeftConnect, lastCanBeRightConnect));
         }
     }
 

@@ -55,7 +55,7 @@ public class MapManager : MonoBehaviour
     public static int POINT_ID = 100;
     public static int CHANGE_SPEED_MARK_ID = 200;
     public static int DESTINATION_ID = 300;
-    public static int FLAT_ID = 400;
+    public static int FLAG_ID = 400;
 
     public static string StyleDirectory = string.Empty;
 
@@ -193,7 +193,7 @@ public class MapManager : MonoBehaviour
 
         role.InitRole(roleID);
 
-        role.transform.localPosition = CaculatePosition(currentRow, m_CurrentColumn);
+        role.transform.localPosition = CalculatePosition(currentRow, m_CurrentColumn);
     }
 
     public void GoOnGame()
@@ -215,7 +215,7 @@ public class MapManager : MonoBehaviour
         {
             m_CurrentColumn = m_MapData[currentRow].right;
         }
-        role.transform.localPosition = CaculatePosition(currentRow, m_CurrentColumn);
+        role.transform.localPosition = CalculatePosition(currentRow, m_CurrentColumn);
         m_NeedMinusRowValue = BOTTOM_MAX;
     }
 
@@ -270,11 +270,11 @@ public class MapManager : MonoBehaviour
             {
                 if (GameManager.Instance.gameType == GameType.DesitinationMode && currentRow + TOP_MAX + 3 >= GameConfigData.EndPoint)
                 {
-                    MapAlgorithm.Instance.AddMapData(m_MapData, MapAlgorithm.Instance.GetRandomDatteTypeNoBifurcation());
+                    MapAlgorithm.Instance.AddMapData(m_MapData, MapAlgorithm.Instance.GetRandomDataTypeNoBifurcation());
                 }
                 else
                 {
-                    MapAlgorithm.Instance.AddMapData(m_MapData, MapAlgorithm.Instance.GetRandomDateType());
+                    MapAlgorithm.Instance.AddMapData(m_MapData, MapAlgorithm.Instance.GetRandomDataType());
                 }
 
             }
@@ -294,24 +294,24 @@ public class MapManager : MonoBehaviour
         }
     }
 
-    public void AddTopMap(RowData roleData, int row)
+    public void AddTopMap(RowData rowData, int row)
     {
         List<Tile> tileList = new List<Tile>();
 
-        if (roleData.leftTileType != TileType.none)
+        if (rowData.leftTileType != TileType.none)
         {
-            Vector3 pos = CaculatePosition(row, roleData.left);
+            Vector3 pos = CalculatePosition(row, rowData.left);
             Tile cube = GetCubObject();
-            cube.Init(row, roleData.left, this, roleData.leftTileType);
+            cube.Init(row, rowData.left, this, rowData.leftTileType);
             cube.SetPosition(pos);
             tileList.Add(cube);
         }
 
-        if (roleData.rightTileType != TileType.none)
+        if (rowData.rightTileType != TileType.none)
         {
-            Vector3 pos = CaculatePosition(row, roleData.right);
+            Vector3 pos = CalculatePosition(row, rowData.right);
             Tile cube = GetCubObject();
-            cube.Init(row, roleData.right, this, roleData.rightTileType);
+            cube.Init(row, rowData.right, this, rowData.rightTileType);
             cube.SetPosition(pos);
             tileList.Add(cube);
         }
@@ -350,9 +350,9 @@ public class MapManager : MonoBehaviour
         {
             ColliderTile();
 
-            JudgeMapDateIsCore(m_MapData[currentRow].leftTileType);
+            JudgeMapDataIsScore(m_MapData[currentRow].leftTileType);
 
-            if (JudgeMapDateCanMove(m_MapData[currentRow].leftTileType))
+            if (JudgeMapDataCanMove(m_MapData[currentRow].leftTileType))
             {
                 return true;
             }
@@ -374,9 +374,9 @@ public class MapManager : MonoBehaviour
         {
             ColliderTile();
 
-            JudgeMapDateIsCore(m_MapData[currentRow].rightTileType);
+            JudgeMapDataIsScore(m_MapData[currentRow].rightTileType);
 
-            if (JudgeMapDateCanMove(m_MapData[currentRow].rightTileType))
+            if (JudgeMapDataCanMove(m_MapData[currentRow].rightTileType))
             {
                 return true;
             }
@@ -400,7 +400,7 @@ public class MapManager : MonoBehaviour
             return false;
         }
     }
-    private bool JudgeMapDateCanMove(TileType tileType)
+    private bool JudgeMapDataCanMove(TileType tileType)
     {
         switch (tileType)
         {
@@ -423,7 +423,7 @@ public class MapManager : MonoBehaviour
         }
     }
 
-    private void JudgeMapDateIsCore(TileType tileType)
+    private void JudgeMapDataIsScore(TileType tileType)
     {
         if (tileType == TileType.point)
         {
@@ -446,7 +446,7 @@ public class MapManager : MonoBehaviour
             {
                 if (list[i].m_Row == currentRow && list[i].m_Colum == m_CurrentColumn)
                 {
-                    list[i].ColliderTitle();
+                    list[i].ColliderTile();
                 }
             }
         }
@@ -465,28 +465,28 @@ public class MapManager : MonoBehaviour
                     currentRow++;
                     m_CurrentColumn++;
 
-                    role.ChangeRoleRation(true);
+                    role.ChangeRoleDirection(true);
                 }
                 else
                 {
                     currentRow++;
                     m_CurrentColumn--;
 
-                    role.ChangeRoleRation(false);
+                    role.ChangeRoleDirection(false);
                 }
                 if (!JudgeCommandPositionIsOK())
                 {
                     m_Command.Clear();
-                    role.ChangeRolePosition(CaculatePosition(currentRow, m_CurrentColumn));
+                    role.ChangeRolePosition(CalculatePosition(currentRow, m_CurrentColumn));
                     currentRow--;
                 }
                 else
                 {
                     MessageManager.JumpOkMessage(this.m_CurrentRow);
-                    role.ChangeRolePosition(CaculatePosition(currentRow, m_CurrentColumn));
+                    role.ChangeRolePosition(CalculatePosition(currentRow, m_CurrentColumn));
                     if (GameManager.Instance.gameType == GameType.DesitinationMode && currentRow > GameManager.Instance.m_EndPoint)
                     {
-                        role.GoSucess();
+                        role.GoSuccess();
                         GameManager.Instance.WinOver();
                     }
                 }
@@ -612,7 +612,7 @@ public class MapManager : MonoBehaviour
         m_CoinEffect.gameObject.SetActive(true);
     }
 
-    public Vector3 CaculatePosition(int row, int column)
+    public Vector3 CalculatePosition(int row, int column)
     {
         return new Vector3(column * CUB_X_DIS, row * CUB_Y_DIS, 0);
     }

@@ -41,8 +41,8 @@ public class Role : MonoBehaviour {
         GameManager.Instance.m_CameraManager.SetTargetPosition(pos);
     }
 
-    public void ChangeRoleRation(bool b) {
-        roleElement.playerImage.localScale = new Vector3((b ? 1 : -1) * roleImageScale.x, roleImageScale.y, roleImageScale.z);
+    public void ChangeRoleDirection(bool toRight) {
+        roleElement.playerImage.localScale = new Vector3((toRight ? 1 : -1) * roleImageScale.x, roleImageScale.y, roleImageScale.z);
     }
 
     public void GoJump() {
@@ -57,7 +57,7 @@ public class Role : MonoBehaviour {
         AudioManager.instance.PlayAudio("hit", false);
     }
 
-    public void GoSucess() {
+    public void GoSuccess() {
         AudioManager.instance.PlayAudio("change", false);
     }
 }

@@ -2,7 +2,7 @@
  * Grid tile that drops into place, carries a pooled item (coin, decoration, flag, speed mark or
  * destination) and sinks away when done. Init picks the item by tile type and wires the item's
  * Show and Hide into the tile's one-shot callbacks. The drop tween from SetPosition shows the item
- * when it finishes, while HideSelf, StopAll or a landing in ColliderTitle hide it. Each callback
+ * when it finishes, while HideSelf, StopAll or a landing in ColliderTile hide it. Each callback
  * is cleared after it fires, so an item is shown or hidden only once per use.
  */
 using System;
@@ -19,9 +19,9 @@ public class Tile : MonoBehaviour {
 	public MapManager mapManager;
 	public TileType tileType;
 
-	public Action<Transform> OnShowTitle;
+	public Action<Transform> OnShowTile;
 
-	public Action OnHideTitle;
+	public Action OnHideTile;
 
 	/// <summary>
 	/// Fires and clears any hide callback left from the tile's previous use, and drops a show
@@ -34,11 +34,11 @@ public class Tile : MonoBehaviour {
 		this.mapManager = mapManager;
 		this.tileType = tileType;
 
-		if (OnHideTitle != null) {
-			OnHideTitle ();
-			OnHideTitle = null;
+		if (OnHideTile != null) {
+			OnHideTile ();
+			OnHideTile = null;
 		}
-		OnShowTitle = null;
+		OnShowTile = null;
 		switch(tileType){
 		case TileType.decoration:
 			AddDecoration ();
@@ -71,9 +71,9 @@ public class Tile : MonoBehaviour {
 	}
 
 	public void OnShowComplete(){
-		if (OnShowTitle != null) {
-            OnShowTitle (m_Transform);
-			OnShowTitle = null;
+		if (OnShowTile != null) {
+            OnShowTile (m_Transform);
+			OnShowTile = null;
 		}
 
 
@@ -89,9 +89,9 @@ public class Tile : MonoBehaviour {
     }
 
 	void OnHideComplete(){
-		if (OnHideTitle != null) {
-			OnHideTitle ();
-			OnHideTitle = null;
+		if (OnHideTile != null) {
+			OnHideTile ();
+			OnHideTile = null;
 		}
 		gameObject.SetActive (false);
 		mapManager.AddToPool (this);
@@ -103,9 +103,9 @@ public class Tile : MonoBehaviour {
 	/// </summary>
 	public void StopAll(){
 		m_Transform.DOPause ();
-		if (OnHideTitle != null) {
-			OnHideTitle ();
-			OnHideTitle = null;
+		if (OnHideTile != null) {
+			OnHideTile ();
+			OnHideTile = null;
 		}
 		transform.gameObject.SetActive (false);
 	}
@@ -116,37 +116,37 @@ public class Tile : MonoBehaviour {
 		var index = UnityEngine.Random.Range (1, GameManager.Instance.m_SceneDefine.ItemCount+1);
 		var tileBase = GameManager.Instance.m_MapManager.GetTileBase (index, "decoration" + index, GameManager.Instance.m_SceneDefine.Name);
 		tileBase.gameObject.SetActive (false);
-		this.OnShowTitle += tileBase.Show;
-		this.OnHideTitle += tileBase.Hide;
+		this.OnShowTile += tileBase.Show;
+		this.OnHideTile += tileBase.Hide;
 	}
 
 	public void AddPoint(){
 		var tileBase = GameManager.Instance.m_MapManager.GetTileBase (MapManager.POINT_ID, "Coin", "Coin");
 		tileBase.gameObject.SetActive (false);
-		this.OnShowTitle += tileBase.Show;
-		this.OnHideTitle += tileBase.Hide;
+		this.OnShowTile += tileBase.Show;
+		this.OnHideTile += tileBase.Hide;
 	}
 
 
 	public void AddChangeSpeedMark(){
 		var tileBase = GameManager.Instance.m_MapManager.GetTileBase (MapManager.CHANGE_SPEED_MARK_ID, "ChangeSpeedMark", "Game");
 		tileBase.gameObject.SetActive (false);
-		this.OnShowTitle += tileBase.Show;
-		this.OnHideTitle += tileBase.Hide;
+		this.OnShowTile += tileBase.Show;
+		this.OnHideTile += tileBase.Hide;
 	}
 
 	public void AddFlag(){
-		var tileBase = GameManager.Instance.m_MapManager.GetTileBase (MapManager.FLAT_ID, "Flag", "Flag");
+		var tileBase = GameManager.Instance.m_MapManager.GetTileBase (MapManager.FLAG_ID, "Flag", "Flag");
 		tileBase.gameObject.SetActive (false);
-		this.OnShowTitle += tileBase.Show;
-		this.OnHideTitle += tileBase.Hide;
+		this.OnShowTile += tileBase.Show;
+		this.OnHideTile += tileBase.Hide;
 	}
 
 	public void AddDestination(){
 		var tileBase = GameManager.Instance.m_MapManager.GetTileBase (MapManager.DESTINATION_ID, "Destination", "Game");
 		tileBase.gameObject.SetActive (false);
-		this.OnShowTitle += tileBase.Show;
-		this.OnHideTitle += tileBase.Hide;
+		this.OnShowTile += tileBase.Show;
+		this.OnHideTile += tileBase.Hide;
 	}
 
 	void Start () {
@@ -161,14 +161,14 @@ public class Tile : MonoBehaviour {
 	/// Replays the jump animation from its first frame; the coin effect plays only for point tiles
 	/// and only while an item is still attached.
 	/// </summary>
-	public void ColliderTitle(){
+	public void ColliderTile(){
 		this.m_Animator.Play ("jump", 0, 0);
-		if (OnHideTitle != null) {
+		if (OnHideTile != null) {
 			if (tileType == TileType.point) {
 				mapManager.ShowCoinEffect (m_Transform.position);
 			}
-			OnHideTitle ();
-			OnHideTitle = null;
+			OnHideTile ();
+			OnHideTile = null;
 		}
 	}
 }

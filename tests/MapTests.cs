@@ -101,7 +101,7 @@ public class MapTests
         Play.Tap(right ? "m_RightButton" : "m_LeftButton");
         Assert.Equal(row + 1, map.currentRow);
         Assert.Equal(column + (right ? 1 : -1), map.m_CurrentColumn);
-        Assert.Equal(map.CaculatePosition(map.currentRow, map.m_CurrentColumn), map.role.transform.position);
+        Assert.Equal(map.CalculatePosition(map.currentRow, map.m_CurrentColumn), map.role.transform.position);
         Assert.Equal(GameState.Play, GameManager.Instance.gameState);
         Assert.True(AudioManager.instance.m_AudioSource["bgm"].isPlaying);
     }
