@@ -30,13 +30,13 @@ public class GameCenterHelper : TMonoSingleton<GameCenterHelper>
 	{
 		Social.ReportScore(score, leaderBoardId, HandleScoreReported);
 	}
-	public void OpenAchivement()
+	public void OpenAchievement()
 	{
 		Social.ShowAchievementsUI();
 	}
-	public void SetAchivementProgress(string achiveID,float progress)
+	public void SetAchievementProgress(string achievementID,float progress)
 	{
-		Social.ReportProgress(achiveID, progress, HandleProgressReported);
+		Social.ReportProgress(achievementID, progress, HandleProgressReported);
 	}
 	
 	private void HandleScoreReported( bool success )

@@ -30,7 +30,7 @@ public class GameConfigData
 	};
 
     //花费多少游戏币换角色
-    public static int UnLoadRoleCost = 50;
+    public static int UnlockRoleCost = 50;
 
 
     //菜单速度
@@ -44,7 +44,7 @@ public class GameConfigData
     /// Coins needed to continue are 7 plus one for every 5 steps beyond GoOnGameStep, and integer
     /// division truncates toward zero: step 40 gives 9, step 27 gives 7 and step 20 gives 5.
     /// </summary>
-    public static int NeedPointToGonOn(int step){
+    public static int NeedPointToGoOn(int step){
         int num = 7 + (step - GoOnGameStep) / 5;
         return num;
     }

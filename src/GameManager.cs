@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour
     public int m_RoleID;
     public bool m_HasUseGoOnGame;
 
-    private Stack<int> M_SceneIDStack = new Stack<int>();
+    private Stack<int> m_SceneIDStack = new Stack<int>();
 
     public static GameManager Instance
     {
@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour
     void Start()
     {
     }
-    void OnEndble()
+    void OnEnable()
     {
 
     }
@@ -141,7 +141,7 @@ public class GameManager : MonoBehaviour
         }
         if (!UnityAdsHelper.CanUse())
         {
-            if (SaveData.GetPoints() < GameConfigData.NeedPointToGonOn(Instance.m_MapManager.m_CurrentRow - 3))
+            if (SaveData.GetPoints() < GameConfigData.NeedPointToGoOn(Instance.m_MapManager.m_CurrentRow - 3))
             {
                 return false;
             }
@@ -283,11 +283,11 @@ public class GameManager : MonoBehaviour
         {
             m_TDScene = TSingleton<ConfigManager>.S.GetConfig<TDScene>();
         }
-        if (M_SceneIDStack == null)
+        if (m_SceneIDStack == null)
         {
-            M_SceneIDStack = new Stack<int>();
+            m_SceneIDStack = new Stack<int>();
         }
-        if(M_SceneIDStack.Count == 0)
+        if(m_SceneIDStack.Count == 0)
         {
             int begin = Random.Range(1, m_TDScene.Scene.Count + 1);
 
@@ -300,10 +300,10 @@ public class GameManager : MonoBehaviour
                 {
                     iterator = 1;
                 }
-                M_SceneIDStack.Push(iterator);
+                m_SceneIDStack.Push(iterator);
             } while (iterator != begin);
         }
-        int index = M_SceneIDStack.Pop();
+        int index = m_SceneIDStack.Pop();
         return m_TDScene.GetSceneByID(index, null);
     }
 

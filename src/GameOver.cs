@@ -59,7 +59,7 @@ public class GameOver :UIBase {
 
 
 	//初始化数值
-	public void Init(bool b,int step,int points,float playTime){
+	public void Init(bool victory,int step,int points,float playTime){
 		int bestStep = SaveData.GetBestStep();
         float endPointTime = SaveData.GetEndPointTime();
         int racingStep = SaveData.GetRacingStep();
@@ -76,7 +76,7 @@ public class GameOver :UIBase {
             // new record, so a stored 1000 and a playTime of 42.5 saves 42.5.
             if (endPointTime > playTime)
             {
-                if(b) {
+                if(victory) {
                     SaveData.SetEndPointTime(playTime);
                     this.m_BestStep.text = TDLanguage.GetText ("btr");
                     this.m_Step.text = string.Format ("{0:00.##}''", playTime);
@@ -99,7 +99,7 @@ public class GameOver :UIBase {
             else
             {
 
-                if (b)
+                if (victory)
                 {
                     m_BestStep.text = string.Format(TDLanguage.GetText("br") + "{0:00.##}''", endPointTime);
                     m_Step.text = string.Format("{0:00.##}''", playTime);
@@ -122,7 +122,7 @@ public class GameOver :UIBase {
 		}
 		else if (GameManager.Instance.gameType == GameType.RacingMode)
 		{
-            if (b)
+            if (victory)
             {
                 // Racing mode keeps the highest step count from a won run; a tie is also saved and
                 // shown as a new best.

@@ -30,8 +30,8 @@ public class GoOnGameJudge : UIBase {
         m_ReturnImage.GetComponent<Button>().onClick.AddListener(GameOver);
 	    // The cost grows with the step reached, so row 43 gives step 40 and a cost of 9 coins; the
 	    // coin button is enabled only when saved coins cover that cost.
-	    m_NeedPoints.text = GameConfigData.NeedPointToGonOn(GameManager.Instance.m_MapManager.m_CurrentRow -3) + TDLanguage.GetText("cpr");
-	    if (SaveData.GetPoints() < GameConfigData.NeedPointToGonOn(GameManager.Instance.m_MapManager.m_CurrentRow - 3))
+	    m_NeedPoints.text = GameConfigData.NeedPointToGoOn(GameManager.Instance.m_MapManager.m_CurrentRow -3) + TDLanguage.GetText("cpr");
+	    if (SaveData.GetPoints() < GameConfigData.NeedPointToGoOn(GameManager.Instance.m_MapManager.m_CurrentRow - 3))
 	    {
 	        m_UsePointsForGon.interactable = false;
 	    }
@@ -80,7 +80,7 @@ public class GoOnGameJudge : UIBase {
     public void ClickUsePointsForGon()
     {
          // Deducts the price computed from the current row before resuming.
-         SaveData.SetPoints(SaveData.GetPoints() - GameConfigData.NeedPointToGonOn(GameManager.Instance.m_MapManager.m_CurrentRow-3));
+         SaveData.SetPoints(SaveData.GetPoints() - GameConfigData.NeedPointToGoOn(GameManager.Instance.m_MapManager.m_CurrentRow-3));
         AudioManager.instance.PlayAudio("button", false);
         GoOnGame();
     }

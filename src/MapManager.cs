@@ -524,13 +524,13 @@ public class MapManager : MonoBehaviour
         }
     }
 
-    public void JumpMessage(bool b)
+    public void JumpMessage(bool toRight)
     {
         if (GameManager.Instance.gameState == GameState.Begin)
         {
             GameManager.Instance.gameState = GameState.Play;
         }
-        m_Command.Enqueue(b);
+        m_Command.Enqueue(toRight);
     }
 
     public Tile GetCubObject()

@@ -11,7 +11,7 @@ public class Progress : MonoBehaviour {
 
     private float CurrentProgress;
 
-    private float m_MaxPrpgress = 0;
+    private float m_MaxProgress = 0;
 
     private float m_ProgressSpeed = 0.5f;
 
@@ -28,12 +28,12 @@ public class Progress : MonoBehaviour {
     {
         if(m_NeedProgress)
         {
-            if(AssetsBundleManager.instance.GetLoadAllAssetsBundleProgress() > m_MaxPrpgress)
+            if(AssetsBundleManager.instance.GetLoadAllAssetsBundleProgress() > m_MaxProgress)
             {
-                m_MaxPrpgress = AssetsBundleManager.instance.GetLoadAllAssetsBundleProgress();
+                m_MaxProgress = AssetsBundleManager.instance.GetLoadAllAssetsBundleProgress();
             }
 
-            if(CurrentProgress < m_MaxPrpgress)
+            if(CurrentProgress < m_MaxProgress)
             {
                 CurrentProgress += m_ProgressSpeed * Time.deltaTime;
 
@@ -55,6 +55,6 @@ public class Progress : MonoBehaviour {
 
     public void AfterLoadAllAssetsBundle()
     {
-        m_MaxPrpgress = 1;
+        m_MaxProgress = 1;
     }
 }

@@ -114,9 +114,9 @@ public class RoleChoose : UIBase {
         }
     }
 
-    public void CanPlay(bool b)
+    public void CanPlay(bool unlocked)
     {
-        if(b)
+        if(unlocked)
         {
             m_UnlockButton.gameObject.SetActive(false);
             m_PointImage.gameObject.SetActive(false);

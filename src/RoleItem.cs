@@ -28,11 +28,11 @@ public class RoleItem : MonoBehaviour {
         m_name.text = TDLanguage.GetText(TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[roleID].Name);
     }
 
-    public void UpdateChooseShow(bool b)
+    public void UpdateChooseShow(bool chosen)
     {
         m_RectTransform.DOKill();
 
-        if (b)
+        if (chosen)
         {
             m_RectTransform.DOScale(Vector3.one*1, 0.25f);
         }

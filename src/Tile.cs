@@ -28,9 +28,9 @@ public class Tile : MonoBehaviour {
 	/// callback its unfinished drop left, before a new item is attached; tile types without a case
 	/// attach nothing.
 	/// </summary>
-	public void Init(Int32 m_Row,Int32 m_Colum,MapManager mapManager,TileType tileType){
-		this.m_Row = m_Row;
-		this.m_Colum = m_Colum;
+	public void Init(Int32 row,Int32 column,MapManager mapManager,TileType tileType){
+		this.m_Row = row;
+		this.m_Colum = column;
 		this.mapManager = mapManager;
 		this.tileType = tileType;
 

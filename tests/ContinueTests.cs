@@ -16,7 +16,7 @@ public class ContinueTests
     public void PayingCoinsContinuesTheRunOnce()
     {
         string step = FallAfterStep31(100);
-        int price = GameConfigData.NeedPointToGonOn(int.Parse(step) - 1);
+        int price = GameConfigData.NeedPointToGoOn(int.Parse(step) - 1);
         Assert.Equal(price + " coins to continue", Play.Text("m_NeedPoints"));
         Assert.True(Play.Find<UnityEngine.UI.Button>("m_UsePointsForGon").interactable);
         Play.Tap("m_UsePointsForGon", 0.5f);

@@ -241,11 +241,11 @@ public class TableTests
     [Fact]
     public void ContinueCostGrowsOnePerFiveStepsPastThirty()
     {
-        Assert.Equal(7, GameConfigData.NeedPointToGonOn(30));
-        Assert.Equal(7, GameConfigData.NeedPointToGonOn(34));
-        Assert.Equal(8, GameConfigData.NeedPointToGonOn(35));
-        Assert.Equal(9, GameConfigData.NeedPointToGonOn(40));
-        Assert.Equal(7, GameConfigData.NeedPointToGonOn(27));
-        Assert.Equal(5, GameConfigData.NeedPointToGonOn(20));
+        Assert.Equal(7, GameConfigData.NeedPointToGoOn(30));
+        Assert.Equal(7, GameConfigData.NeedPointToGoOn(34));
+        Assert.Equal(8, GameConfigData.NeedPointToGoOn(35));
+        Assert.Equal(9, GameConfigData.NeedPointToGoOn(40));
+        Assert.Equal(7, GameConfigData.NeedPointToGoOn(27));
+        Assert.Equal(5, GameConfigData.NeedPointToGoOn(20));
     }
 }

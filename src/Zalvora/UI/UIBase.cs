@@ -118,7 +118,7 @@ namespace Zalvora.UI
         
         public void ClickBackButton()
         {
-            OnClickSpecailBackButton();
+            OnClickSpecialBackButton();
         }
         
         public virtual bool CanBeClosed
@@ -166,7 +166,7 @@ namespace Zalvora.UI
         protected virtual void OnClose() {}
         protected virtual void DestroyUI() {}
         
-        protected virtual void OnClickSpecailBackButton() { }
+        protected virtual void OnClickSpecialBackButton() { }
 
         protected void SetUIBehavior(IUIBehavior uiBehavior)
         {

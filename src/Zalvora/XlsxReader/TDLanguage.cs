@@ -124,7 +124,7 @@ private static tabtoy.DeserializeHandler<LanguageDefine> LanguageDefineDeseriali
 	{
 		if (mCfg == null)
 			mCfg = Zalvora.Common.TSingleton<ConfigManager>.S.GetConfig<TDLanguage>();
-		LanguageDefine LanguageDefine = mCfg.GetLanguageByKey(key);
+		LanguageDefine languageDefine = mCfg.GetLanguageByKey(key);
 		// The language is read once and kept, so a later system change applies only after
 		// SetCurLanguage is called again.
 		if(mCurLan == UnityEngine.SystemLanguage.Unknown)
@@ -132,17 +132,17 @@ private static tabtoy.DeserializeHandler<LanguageDefine> LanguageDefineDeseriali
 
 		// Only ChineseSimplified picks CN; every other language, including Chinese, gets EN. A
 		// missing key is logged above and shows as the key itself.
-		if(LanguageDefine == null)
+		if(languageDefine == null)
 		{
 			return key;
 		}
 		if(mCurLan == UnityEngine.SystemLanguage.ChineseSimplified)
 		{
-			return LanguageDefine.CN;
+			return languageDefine.CN;
 		}
 		else
 		{
-			return LanguageDefine.EN;
+			return languageDefine.EN;
 		}
 	}
 	//用于获取文本的类
