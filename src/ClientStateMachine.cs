@@ -48,11 +48,6 @@ public class ClientStateMachine
     private Action m_callBackWhenChangeFinished;
     #endregion
 
-    public ClientStateMachine()
-    {
-
-    }
-
     public void Init()
     {
         //init client states

@@ -45,7 +45,6 @@ public class GameConfigData
     /// division truncates toward zero: step 40 gives 9, step 27 gives 7 and step 20 gives 5.
     /// </summary>
     public static int NeedPointToGoOn(int step){
-        int num = 7 + (step - GoOnGameStep) / 5;
-        return num;
+        return 7 + (step - GoOnGameStep) / 5;
     }
 }

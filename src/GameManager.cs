@@ -28,12 +28,9 @@ public class GameManager : MonoBehaviour
         {
             if (m_Instance == null)
             {
-                if (m_Instance == null)
-                {
-                    m_Instance = AssetsBundleManager.instance.GetGameObject("GameManager", "Game", false).GetComponent<GameManager>();
-                    m_Instance.GetComponent<Transform>().localScale = Vector3.one;
-                    m_Instance.GetComponent<Transform>().localPosition = Vector3.zero;
-                }
+                m_Instance = AssetsBundleManager.instance.GetGameObject("GameManager", "Game", false).GetComponent<GameManager>();
+                m_Instance.GetComponent<Transform>().localScale = Vector3.one;
+                m_Instance.GetComponent<Transform>().localPosition = Vector3.zero;
             }
 
             return m_Instance;

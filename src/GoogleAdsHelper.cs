@@ -46,8 +46,7 @@ public class GoogleAdsHelper : TMonoSingleton<GoogleAdsHelper>
         bannerView.OnAdClosed += HandleOnAdClosed;
         bannerView.OnAdLeavingApplication += HandleOnAdLeavingApplication;
 
-        AdRequest request = null;
-        request = new AdRequest.Builder().Build();
+        AdRequest request = new AdRequest.Builder().Build();
 
         bannerView.LoadAd(request);
         Log.i("Load googleads!!!");

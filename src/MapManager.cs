@@ -151,18 +151,12 @@ public class MapManager : MonoBehaviour
 
         for (int i = 0; i < TOP_MAX + BOTTOM_MAX; i++)
         {
-            int oldLeft = 0;
-            int oldRight = 0;
-
             if (m_MapData.Count == 0)
             {
                 MapAlgorithm.Instance.AddMapData(m_MapData, 0);
             }
             else
             {
-                oldLeft = m_MapData[m_MapData.Count - 1].left;
-                oldRight = m_MapData[m_MapData.Count - 1].right;
-
                 if (i < BOTTOM_MAX)
                 {
                     MapAlgorithm.Instance.AddMapData(m_MapData, 0);
@@ -199,7 +193,7 @@ public class MapManager : MonoBehaviour
     public void GoOnGame()
     {
         m_Command.Clear();
-        for (int i = 0, max = BOTTOM_MAX; i < max; i++)
+        for (int i = 0; i < BOTTOM_MAX; i++)
         {
             m_NeedUpdateMap = true;
             currentRow++;

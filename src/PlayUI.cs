@@ -80,7 +80,7 @@ public class PlayUI : UIBase
         }
         else if (GameManager.Instance.gameType == GameType.DesitinationMode)
         {
-            m_Timer.fillAmount = (float)step / (float)GameConfigData.EndPoint;
+            m_Timer.fillAmount = (float)step / GameConfigData.EndPoint;
         }
 
     }

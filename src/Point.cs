@@ -3,10 +3,6 @@ using System.Collections;
 
 public class Point : TileBase
 {
-    public Point()
-    {
-
-    }
     public override void Hide()
     {
         gameObject.SetActive(true);

@@ -28,7 +28,7 @@ public class Role : MonoBehaviour {
             animator.transform.SetParent(transform);
             animator.transform.localPosition = Vector3.zero;
             animator.transform.localScale = Vector3.one;
-            animator.transform.localEulerAngles = new Vector3(0, 0, 0);
+            animator.transform.localEulerAngles = Vector3.zero;
 
             roleElement = animator.gameObject.GetComponent<RoleElement>();
             roleImageScale = roleElement.playerImage.localScale;

@@ -50,7 +50,7 @@ public class RoleChoose : UIBase {
         }
 
         m_ScrollView.onValueChanged.AddListener(onValueChanged);
-        m_ScrollView.horizontalNormalizedPosition = (float)m_CurrentRoleID / (float)(TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role.Count - 1);
+        m_ScrollView.horizontalNormalizedPosition = (float)m_CurrentRoleID / (TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role.Count - 1);
 
         m_BackButton.onClick.AddListener(ClickBackButton);
         m_PlayButton.onClick.AddListener(ClickPlay);
@@ -68,7 +68,7 @@ public class RoleChoose : UIBase {
             if(Mathf.Abs(lastScrollValue - m_ScrollView.horizontalNormalizedPosition) < 0.03f)
             {
                 m_HasScrollViewChange = false;
-                m_ScrollView.horizontalNormalizedPosition = (float)m_CurrentRoleID / (float)(TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role.Count - 1);
+                m_ScrollView.horizontalNormalizedPosition = (float)m_CurrentRoleID / (TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role.Count - 1);
             }
             else
             {

@@ -34,7 +34,7 @@ public class RoleItem : MonoBehaviour {
 
         if (chosen)
         {
-            m_RectTransform.DOScale(Vector3.one*1, 0.25f);
+            m_RectTransform.DOScale(Vector3.one, 0.25f);
         }
         else
         {

@@ -109,10 +109,10 @@ public class SaveData
     /// exactly 1.
     /// </summary>
     public static bool GetRoleIDUnlock(int roleID){
-        if (roleID == 0){
+        if (roleID == c_unlockRoleID){
             return true;
         }
-        return PlayerPrefs.GetInt(c_lockRoleID + roleID, 0) == 1 ? true : false;
+        return PlayerPrefs.GetInt(c_lockRoleID + roleID, 0) == 1;
     }
 
     /// <summary>

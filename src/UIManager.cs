@@ -10,9 +10,9 @@ public class UIManager : MonoBehaviour {
     {
         get
         {
-            if (m_Instance == null&& m_Instance==null)
+            if (m_Instance == null)
             {
-                m_Instance = GameObject.Find("UIManager").gameObject.GetComponent<UIManager>();
+                m_Instance = GameObject.Find("UIManager").GetComponent<UIManager>();
             }
             return m_Instance;
         }
@@ -27,9 +27,9 @@ public class UIManager : MonoBehaviour {
     }
 
     void Start () {
-        GameConfigData.GameTypeName[0] = TDLanguage.GetText("em");
-        GameConfigData.GameTypeName[1] = TDLanguage.GetText("rm");
-        GameConfigData.GameTypeName[2] = TDLanguage.GetText("tm");
+        GameConfigData.GameTypeName[(int)GameType.EndlessMode] = TDLanguage.GetText("em");
+        GameConfigData.GameTypeName[(int)GameType.RacingMode] = TDLanguage.GetText("rm");
+        GameConfigData.GameTypeName[(int)GameType.DesitinationMode] = TDLanguage.GetText("tm");
         SendMessage(UIMessage.ModeSelection,true);
 
         if(!Application.bundleIdentifier.Equals("com.zalvora.game.jump"))

@@ -104,11 +104,6 @@ public class UIScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler
                 bScrollLeft = true;
             }
 
-            if (eventData.position.x < eventData.pressPosition.x)
-            {
-                bScrollLeft = true;
-            }
-
             // At the last or first page the swipe is ignored: the index, callback and target all
             // stay unchanged.
             if (bScrollLeft == true)
@@ -167,7 +162,7 @@ public class UIScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler
                 float page = 0;
                 if (count != 1)
                 {
-                    page = (float)i / ((float)count - 1);
+                    page = (float)i / (count - 1);
                 }
                 pages.Add(page);
             }

@@ -22,8 +22,6 @@ namespace Zalvora.UI
 {
     public class UIBase : UIObject
     {
-        public UIBase(){}
-        
         private void Awake()
         {
             OnAwake();

@@ -12,8 +12,6 @@ namespace Zalvora.UI
     {
         private UIHomeBehavior mUIBehavior;
 
-        public UIHome() { }
-
         protected override void InitUI()
         {
             mUIBehavior = m_uiBehavior as UIHomeBehavior;

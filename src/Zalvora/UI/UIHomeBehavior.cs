@@ -9,8 +9,6 @@ namespace Zalvora.UI
 {
     public class UIHomeBehavior : IUIBehavior
     {
-        public UIHomeBehavior() { }
-
         public void InitField() { }
 
         public void Clear() { }

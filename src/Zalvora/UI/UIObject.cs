@@ -15,7 +15,6 @@ namespace Zalvora.UI
         public T Get<T>(string strUIName)
         {
             // On a miss this logs an error and returns default(T), which is null for components.
-            T theT = default(T);
             if (mDicUINameToTrans.ContainsKey(strUIName))
             {
                 return mDicUINameToTrans[strUIName].GetComponent<T>();
@@ -24,7 +23,7 @@ namespace Zalvora.UI
             {
                 Debug.LogError("sprite: '" + strUIName + "' not found!!!");
             }
-            return theT;
+            return default(T);
         }
         
         public Transform Get(string strUIName)
