@@ -32,24 +32,18 @@ namespace Zalvora.XlsxReader
 			}
 			if (def == null)
 			{
-				this.TableLogger.ErrorLine("GetWordARInteractByKey failed, Key: {0}", new object[]
-				{
-					Key
-				});
+				this.TableLogger.ErrorLine("GetWordARInteractByKey failed, Key: {0}", Key);
 			}
 			return def;
 		}
 		public static void Deserialize(WordARInteractConfig ins, tabtoy.DataReader reader)
 		{
-			int num;
+			int tag;
 			// Reads one tag per pass; only one tag value appends a row, and any other value leaves
 			// the list unchanged.
-			while ((num = reader.ReadTag()) != -1)
+			while ((tag = reader.ReadTag()) != -1)
 			{
-				if (num != 655360)
-				{
-				}
-				else
+				if (tag == 0xa0000)
 				{
 					ins.WordARInteract.Add(reader.ReadStruct<WordARInteractDefine>(WordARInteractConfig.WordARInteractDefineDeserializeHandler));
 				}
@@ -68,21 +62,21 @@ namespace Zalvora.XlsxReader
 		/// </summary>
 		public static void Deserialize(TimelineNodeData ins, tabtoy.DataReader reader)
 		{
-			int num;
-			while ((num = reader.ReadTag()) != -1)
+			int tag;
+			while ((tag = reader.ReadTag()) != -1)
 			{
-				switch (num)
+				switch (tag)
 				{
-				case 327680:
+				case 0x50000:
 					ins.Time = reader.ReadFloat();
 					break;
-				case 524289:
+				case 0x80001:
 					ins.NType = reader.ReadEnum<NodeType>();
 					break;
-				case 393218:
+				case 0x60002:
 					ins.GO = reader.ReadString();
 					break;
-				case 393219:
+				case 0x60003:
 					ins.NodeStamp = reader.ReadString();
 					break;
 				}
@@ -95,36 +89,36 @@ namespace Zalvora.XlsxReader
 		/// </summary>
 		public static void Deserialize(WordARInteractDefine ins, tabtoy.DataReader reader)
 		{
-			int num;
-			while ((num = reader.ReadTag()) != -1)
+			int tag;
+			while ((tag = reader.ReadTag()) != -1)
 			{
-				switch (num)
+				switch (tag)
 				{
-				case 393216:
+				case 0x60000:
 					ins.Key = reader.ReadString();
 					break;
-				case 393217:
+				case 0x60001:
 					ins.ImageTargets.Add(reader.ReadString());
 					break;
-				case 393218:
+				case 0x60002:
 					ins.BeforeInteractPrefabName = reader.ReadString();
 					break;
-				case 393219:
+				case 0x60003:
 					ins.InteractPrefabName = reader.ReadString();
 					break;
-				case 393220:
+				case 0x60004:
 					ins.GAFWordName = reader.ReadString();
 					break;
-				case 393221:
+				case 0x60005:
 					ins.CompleteDialog.Add(reader.ReadString());
 					break;
-				case 393222:
+				case 0x60006:
 					ins.ApproachDialogue = reader.ReadString();
 					break;
-				case 393223:
+				case 0x60007:
 					ins.SongName = reader.ReadString();
 					break;
-				case 589832:
+				case 0x90008:
 					// Each timeline node is read as a nested struct inside the interact row, using
 					// the timeline handler.
 					ins.ApproachData.Add(reader.ReadStruct<TimelineNodeData>(WordARInteractConfig.TimelineNodeDataDeserializeHandler));
@@ -136,9 +130,9 @@ namespace Zalvora.XlsxReader
 		/// Each delegate binds the Deserialize overload whose first parameter matches its type
 		/// argument; that binding is how ReadStruct reaches the right reader.
 		/// </summary>
-		private static tabtoy.DeserializeHandler<WordARInteractConfig> WordARInteractConfigDeserializeHandler = new tabtoy.DeserializeHandler<WordARInteractConfig>(WordARInteractConfig.Deserialize);
-		private static tabtoy.DeserializeHandler<TimelineNodeData> TimelineNodeDataDeserializeHandler = new tabtoy.DeserializeHandler<TimelineNodeData>(WordARInteractConfig.Deserialize);
-		private static tabtoy.DeserializeHandler<WordARInteractDefine> WordARInteractDefineDeserializeHandler = new tabtoy.DeserializeHandler<WordARInteractDefine>(WordARInteractConfig.Deserialize);
+		private static tabtoy.DeserializeHandler<WordARInteractConfig> WordARInteractConfigDeserializeHandler = WordARInteractConfig.Deserialize;
+		private static tabtoy.DeserializeHandler<TimelineNodeData> TimelineNodeDataDeserializeHandler = WordARInteractConfig.Deserialize;
+		private static tabtoy.DeserializeHandler<WordARInteractDefine> WordARInteractDefineDeserializeHandler = WordARInteractConfig.Deserialize;
 	}
 	public class WordARInteractDefine
 	{
@@ -173,22 +167,16 @@ namespace Zalvora.XlsxReader
 			}
 			if (def == null)
 			{
-				this.TableLogger.ErrorLine("GetWordAssetByKey failed, Key: {0}", new object[]
-				{
-					Key
-				});
+				this.TableLogger.ErrorLine("GetWordAssetByKey failed, Key: {0}", Key);
 			}
 			return def;
 		}
 		public static void Deserialize(WordAssetConfig ins, tabtoy.DataReader reader)
 		{
-			int num;
-			while ((num = reader.ReadTag()) != -1)
+			int tag;
+			while ((tag = reader.ReadTag()) != -1)
 			{
-				if (num != 655360)
-				{
-				}
-				else
+				if (tag == 0xa0000)
 				{
 					ins.WordAsset.Add(reader.ReadStruct<WordAssetDefine>(WordAssetConfig.WordAssetDefineDeserializeHandler));
 				}
@@ -206,40 +194,40 @@ namespace Zalvora.XlsxReader
 		/// </summary>
 		public static void Deserialize(WordAssetDefine ins, tabtoy.DataReader reader)
 		{
-			int num;
-			while ((num = reader.ReadTag()) != -1)
+			int tag;
+			while ((tag = reader.ReadTag()) != -1)
 			{
-				switch (num)
+				switch (tag)
 				{
-				case 393216:
+				case 0x60000:
 					ins.Key = reader.ReadString();
 					break;
-				case 393217:
+				case 0x60001:
 					ins.WordSoundName = reader.ReadString();
 					break;
-				case 393218:
+				case 0x60002:
 					ins.WordRootSoundName = reader.ReadString();
 					break;
-				case 393219:
+				case 0x60003:
 					ins.WordBeforeInteractSoundQueue.Add(reader.ReadString());
 					break;
-				case 393220:
+				case 0x60004:
 					ins.ARImageTargetName = reader.ReadString();
 					break;
-				case 393221:
+				case 0x60005:
 					ins.ARTrackedTargetName = reader.ReadString();
 					break;
-				case 393222:
+				case 0x60006:
 					ins.GAFWordName = reader.ReadString();
 					break;
-				case 393223:
+				case 0x60007:
 					ins.Family = reader.ReadString();
 					break;
 				}
 			}
 		}
-		private static tabtoy.DeserializeHandler<WordAssetConfig> WordAssetConfigDeserializeHandler = new tabtoy.DeserializeHandler<WordAssetConfig>(WordAssetConfig.Deserialize);
-		private static tabtoy.DeserializeHandler<WordAssetDefine> WordAssetDefineDeserializeHandler = new tabtoy.DeserializeHandler<WordAssetDefine>(WordAssetConfig.Deserialize);
+		private static tabtoy.DeserializeHandler<WordAssetConfig> WordAssetConfigDeserializeHandler = WordAssetConfig.Deserialize;
+		private static tabtoy.DeserializeHandler<WordAssetDefine> WordAssetDefineDeserializeHandler = WordAssetConfig.Deserialize;
 	}
 	public class WordAssetDefine
 	{
@@ -273,22 +261,16 @@ namespace Zalvora.XlsxReader
 			}
 			if (def == null)
 			{
-				this.TableLogger.ErrorLine("GetWordSleepByKey failed, Key: {0}", new object[]
-				{
-					Key
-				});
+				this.TableLogger.ErrorLine("GetWordSleepByKey failed, Key: {0}", Key);
 			}
 			return def;
 		}
 		public static void Deserialize(WordSleepConfig ins, tabtoy.DataReader reader)
 		{
-			int num;
-			while ((num = reader.ReadTag()) != -1)
+			int tag;
+			while ((tag = reader.ReadTag()) != -1)
 			{
-				if (num != 655360)
-				{
-				}
-				else
+				if (tag == 0xa0000)
 				{
 					ins.WordSleep.Add(reader.ReadStruct<WordSleepDefine>(WordSleepConfig.WordSleepDefineDeserializeHandler));
 				}
@@ -305,21 +287,21 @@ namespace Zalvora.XlsxReader
 		/// </summary>
 		public static void Deserialize(TimeStruct ins, tabtoy.DataReader reader)
 		{
-			int num;
-			while ((num = reader.ReadTag()) != -1)
+			int tag;
+			while ((tag = reader.ReadTag()) != -1)
 			{
-				switch (num)
+				switch (tag)
 				{
-				case 65536:
+				case 0x10000:
 					ins.Day = reader.ReadInt32();
 					break;
-				case 65537:
+				case 0x10001:
 					ins.Hour = reader.ReadInt32();
 					break;
-				case 65538:
+				case 0x10002:
 					ins.Minute = reader.ReadInt32();
 					break;
-				case 65539:
+				case 0x10003:
 					ins.Second = reader.ReadInt32();
 					break;
 				}
@@ -327,15 +309,15 @@ namespace Zalvora.XlsxReader
 		}
 		public static void Deserialize(WordSleepDefine ins, tabtoy.DataReader reader)
 		{
-			int num;
-			while ((num = reader.ReadTag()) != -1)
+			int tag;
+			while ((tag = reader.ReadTag()) != -1)
 			{
-				switch (num)
+				switch (tag)
 				{
-				case 65536:
+				case 0x10000:
 					ins.Key = reader.ReadInt32();
 					break;
-				case 589825:
+				case 0x90001:
 					// Replaces the preset TimeStruct with the one read. If this tag is absent, the
 					// row keeps the preset one, with every part zero.
 					ins.SleepInterval = reader.ReadStruct<TimeStruct>(WordSleepConfig.TimeStructDeserializeHandler);
@@ -343,9 +325,9 @@ namespace Zalvora.XlsxReader
 				}
 			}
 		}
-		private static tabtoy.DeserializeHandler<WordSleepConfig> WordSleepConfigDeserializeHandler = new tabtoy.DeserializeHandler<WordSleepConfig>(WordSleepConfig.Deserialize);
-		private static tabtoy.DeserializeHandler<TimeStruct> TimeStructDeserializeHandler = new tabtoy.DeserializeHandler<TimeStruct>(WordSleepConfig.Deserialize);
-		private static tabtoy.DeserializeHandler<WordSleepDefine> WordSleepDefineDeserializeHandler = new tabtoy.DeserializeHandler<WordSleepDefine>(WordSleepConfig.Deserialize);
+		private static tabtoy.DeserializeHandler<WordSleepConfig> WordSleepConfigDeserializeHandler = WordSleepConfig.Deserialize;
+		private static tabtoy.DeserializeHandler<TimeStruct> TimeStructDeserializeHandler = WordSleepConfig.Deserialize;
+		private static tabtoy.DeserializeHandler<WordSleepDefine> WordSleepDefineDeserializeHandler = WordSleepConfig.Deserialize;
 	}
 	public class TimeStruct
 	{

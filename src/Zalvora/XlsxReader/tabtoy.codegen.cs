@@ -41,9 +41,9 @@ namespace Zalvora.XlsxReader
 			return def;
 		}
 		
-		private static DeserializeHandler<TDTest> TDTestDeserializeHandler = new DeserializeHandler<TDTest>(Deserialize);
+		private static DeserializeHandler<TDTest> TDTestDeserializeHandler = Deserialize;
 
-		private static DeserializeHandler<TextDefine> TextDefineDeserializeHandler = new DeserializeHandler<TextDefine>(Deserialize);
+		private static DeserializeHandler<TextDefine> TextDefineDeserializeHandler = Deserialize;
 
 
 
@@ -58,7 +58,7 @@ namespace Zalvora.XlsxReader
 				switch(tag)
 				{
 					// Text
-					case 655360:
+					case 0xa0000:
 						ins.Text.Add(reader.ReadStruct<TextDefine>( TextDefineDeserializeHandler ));
 						break;
 				}
@@ -86,19 +86,19 @@ namespace Zalvora.XlsxReader
 				switch(tag)
 				{
 					// Key
-					case 393216:
+					case 0x60000:
 						ins.Key = reader.ReadString();
 						break;
 					// WordSoundName
-					case 393217:
+					case 0x60001:
 						ins.WordSoundName = reader.ReadString();
 						break;
 					// WordRootSoundName
-					case 393218:
+					case 0x60002:
 						ins.WordRootSoundName = reader.ReadString();
 						break;
 					// WordBeforeInteractSoundQueue
-					case 393219:
+					case 0x60003:
 						// Each occurrence of this tag appends one entry, so the queue keeps the
 						// order in which the strings were written.
 						ins.WordBeforeInteractSoundQueue.Add(reader.ReadString());
