@@ -159,6 +159,12 @@ public class RoleChoose : UIBase {
     {
         AudioManager.instance.PlayAudio("button");
 
+        UnlockCurrentRole();
+    }
+
+    // Unlocks and chooses the shown role when the saved coins cover its price.
+    private void UnlockCurrentRole()
+    {
         if(SaveData.GetPoints() >= TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[m_CurrentRoleID].CostCount)
         {
             SaveData.SetRoleID(m_CurrentRoleID);
@@ -183,17 +189,9 @@ public class RoleChoose : UIBase {
             UIManager.Instance.SendMessage(UIMessage.RoleChoose, false);
             GameManager.Instance.StartGame((GameType)SaveData.GetLastChooseMode(), GameConfigData.EndPoint, GameConfigData.TimeLimit);
         }
-        else if(SaveData.GetPoints() >= TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[m_CurrentRoleID].CostCount)
+        else
         {
-            SaveData.SetRoleID(m_CurrentRoleID);
-            Debug.Log(m_CurrentRoleID);
-            SaveData.UnlockRoleID(m_CurrentRoleID);
-            SaveData.SetPoints(SaveData.GetPoints() - TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[m_CurrentRoleID].CostCount);
-            m_TotalPoint.text = SaveData.GetPoints().ToString();
-
-            m_RoleItem[m_CurrentRoleID].Init(m_CurrentRoleID, TSingleton<ConfigManager>.S.GetConfig<TDRole>().Role[m_CurrentRoleID].PrefabName);
-
-            CanPlay(true);
+            UnlockCurrentRole();
         }
     }
 }
